@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIController : MonoBehaviour {
+
+	// Hands the controls back to the car
+	public void ChangeControll (){
+		PlayerPrefs.SetString("controls","car");
+	}
+}

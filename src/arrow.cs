@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class arrow : MonoBehaviour {
+	// Where the arrow points
+	public Transform goal;
+}
