@@ -19,7 +19,7 @@ public class NewLevelSelection : MonoBehaviour {
 		PlayerPrefs.SetFloat("xaxis",0);
 
 
-		// Starts at 360 so RandomCircle steps down from there; ang is static, so a second instance
+		// Starts at 360 so NextPointOnCircle steps down from there; ang is static, so a second instance
 		// would continue from where the first stopped.
 		ang = 360;
 		levels.parent = transform;
@@ -28,7 +28,7 @@ public class NewLevelSelection : MonoBehaviour {
 
 		for (int i=0;i<levels.childCount;i++){
 
-			Vector3 pos = RandomCircle ( center, radius );
+			Vector3 pos = NextPointOnCircle ( center, radius );
 			levels.GetChild(i).transform.position = pos;
 			levels.GetChild(i).transform.eulerAngles = new Vector3(0,180,0);
 	
@@ -62,7 +62,7 @@ public class NewLevelSelection : MonoBehaviour {
 	/// Each call moves ang down by 360 / childCount degrees, e.g. 4 children put them at 270, 180,
 	/// 90 and 0.
 	/// </summary>
-	Vector3 RandomCircle ( Vector3 center ,  float radius  ){
+	Vector3 NextPointOnCircle ( Vector3 center ,  float radius  ){
 
  
 		ang-= 360f / levels.childCount ;
