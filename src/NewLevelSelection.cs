@@ -29,8 +29,8 @@ public class NewLevelSelection : MonoBehaviour {
 		for (int i=0;i<levels.childCount;i++){
 
 			Vector3 pos = NextPointOnCircle ( center, radius );
-			levels.GetChild(i).transform.position = pos;
-			levels.GetChild(i).transform.eulerAngles = new Vector3(0,180,0);
+			levels.GetChild(i).position = pos;
+			levels.GetChild(i).eulerAngles = new Vector3(0,180,0);
 	
 		}
 	
@@ -49,9 +49,9 @@ public class NewLevelSelection : MonoBehaviour {
 			// LookAt points the forward axis at the camera; adding 180 on y turns the face toward
 			// it.
 			levels.GetChild(i).LookAt(camera);
-			levels.GetChild(i).transform.eulerAngles = new Vector3(levels.GetChild(i).transform.eulerAngles.x,
-			                                                     levels.GetChild(i).transform.eulerAngles.y+180,
-			                                                     levels.GetChild(i).transform.eulerAngles.z);
+			levels.GetChild(i).eulerAngles = new Vector3(levels.GetChild(i).eulerAngles.x,
+			                                           levels.GetChild(i).eulerAngles.y+180,
+			                                           levels.GetChild(i).eulerAngles.z);
 		}
 
 

@@ -16,24 +16,24 @@ public class carCrash : MonoBehaviour {
 	/// later.
 	/// </summary>
 	void  OnTriggerEnter ( Collider other  ){
-		if (other.collider.name== "Environment") {
+		if (other.name== "Environment") {
 			StartCoroutine(wait ());
 			crashEffect.gameObject.SetActive(true);
 		}
-		else if (other.collider.tag == "Player") {
+		else if (other.tag == "Player") {
 			// While touching a Player, this object rides along under that player's third child.
-			transform.parent = other.transform.GetChild(2).transform;
+			transform.parent = other.transform.GetChild(2);
 		}
 	}
 	
 	void  OnTriggerStay ( Collider other  ){
-		if (other.collider.tag == "Player") {
-			transform.parent = other.transform.GetChild(2).transform;
+		if (other.tag == "Player") {
+			transform.parent = other.transform.GetChild(2);
 		}
 	}
 	
 	void  OnTriggerExit ( Collider other  ){
-		if (other.collider.tag == "Player") {
+		if (other.tag == "Player") {
 			// Leaving the player returns it to carsParent.
 			transform.parent = carsParent;
 		}
