@@ -28,8 +28,7 @@ public class NewLevelSelection : MonoBehaviour {
 
 		for (int i=0;i<levels.childCount;i++){
 
-			Vector3 pos = NextPointOnCircle ( center, radius );
-			levels.GetChild(i).position = pos;
+			levels.GetChild(i).position = NextPointOnCircle ( center, radius );
 			levels.GetChild(i).eulerAngles = new Vector3(0,180,0);
 	
 		}

@@ -57,8 +57,7 @@ public class carTrigger : MonoBehaviour {
 					if (carCams.GetChild(i).gameObject.activeInHierarchy){
 						// Active car camera names must parse as integers; the number picks the
 						// matching child of destinations.
-						int num = int.Parse(carCams.GetChild(i).name);
-						triggerFor.GetChild(2).gameObject.GetComponent<arrow>().goal = destinations.GetChild(num);
+						triggerFor.GetChild(2).gameObject.GetComponent<arrow>().goal = destinations.GetChild(int.Parse(carCams.GetChild(i).name));
 					}
 				}}
 			// All car cameras are turned off before nextObject is turned on, so only the next
